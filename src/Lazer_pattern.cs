@@ -1,0 +1,83 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+
+
+/// <summary>
+/// Alternates the laser on and off using the two duration lists, starting from the state set by
+/// startActive.
+/// </summary>
+public class Lazer_pattern : MonoBehaviour {
+
+	private Obstacle_Lazer lazer;
+	public bool startActive = true;
+	private bool mustActivate;
+	public List<float> activeTimes = new List<float>();
+	public List<float> inactiveTimes = new List<float> ();
+
+	private List<float> myList = new List<float>();
+
+	void Awake(){
+		lazer = GetComponent<Obstacle_Lazer>();
+	}
+
+	// Use this for initialization
+	void Start () {
+		if (!startActive) {
+			lazer.DisableLazer();
+			mustActivate = true;
+		}
+
+		int temp = 0;
+		// Interleaves the lists into one sequence; with unequal lengths the leftover entries of
+		// the longer list follow each other, e.g. active {1,2,3}, inactive {4} gives 4,1,2,3.
+		while (myList.Count  <  activeTimes.Count + inactiveTimes.Count) {
+			if (!mustActivate){
+				if (inactiveTimes.Count > temp)
+					myList.Add (inactiveTimes[temp]);
+				if (activeTimes.Count > temp)
+					myList.Add (activeTimes[temp]);
+			}
+			if (mustActivate){
+				if (activeTimes.Count > temp)
+					myList.Add (activeTimes[temp]);
+				if (inactiveTimes.Count > temp)
+					myList.Add (inactiveTimes[temp]);
+			}
+			temp++;
+		}
+	
+		StartCoroutine("myPattern");
+	}
+
+	/// <summary>
+	/// Each pass schedules the toggle after the current duration, then waits the next one; the
+	/// sequence wraps to the start forever.
+	/// </summary>
+	private IEnumerator myPattern(){
+		int tmp =0;
+		while(true){
+			if (mustActivate)
+				Invoke ("Activation",myList[tmp]);
+			else 
+				Invoke ("Inactivation",myList[tmp]);
+			mustActivate = !mustActivate;
+			tmp ++;
+			if(tmp >= myList.Count){
+				tmp = 0;
+			}
+			// Waits on the already advanced index, so the wait uses the next entry rather than the
+			// one just scheduled.
+			yield return new WaitForSeconds(myList[tmp]);
+		}
+	}
+
+	private void Inactivation(){
+		lazer.DisableLazer ();
+	}
+
+	private void Activation(){
+		lazer.EnableLazer ();
+	}
+}
