@@ -52,8 +52,8 @@ public class Lazer_pattern : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each pass schedules the toggle after the current duration, then waits the next one; the
-	/// sequence wraps to the start forever.
+	/// Each pass schedules the toggle after the current duration and waits that same duration, so
+	/// each state lasts its own entry; the sequence wraps to the start forever.
 	/// </summary>
 	private IEnumerator myPattern(){
 		int tmp =0;
@@ -63,13 +63,11 @@ public class Lazer_pattern : MonoBehaviour {
 			else 
 				Invoke ("Inactivation",myList[tmp]);
 			mustActivate = !mustActivate;
+			yield return new WaitForSeconds(myList[tmp]);
 			tmp ++;
 			if(tmp >= myList.Count){
 				tmp = 0;
 			}
-			// Waits on the already advanced index, so the wait uses the next entry rather than the
-			// one just scheduled.
-			yield return new WaitForSeconds(myList[tmp]);
 		}
 	}
 

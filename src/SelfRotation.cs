@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Spins around Z at speed degrees per second while isActive; clockwise true uses a positive angle.
+/// Spins around Z at speed degrees per second while isActive; clockwise true uses a negative angle.
 /// </summary>
 public class SelfRotation : MonoBehaviour {
 
@@ -19,10 +19,10 @@ public class SelfRotation : MonoBehaviour {
 	void Update () {
 		if (isActive) {
 			if (clockwise){
-				transform.Rotate (0,0,speed*Time.deltaTime);
+				transform.Rotate (0,0,-speed*Time.deltaTime);
 			}
 			else {
-				transform.Rotate (0,0,-speed*Time.deltaTime);
+				transform.Rotate (0,0,speed*Time.deltaTime);
 			}
 		}
 	}

@@ -144,6 +144,18 @@ public class GameTests
 	}
 
 	[Fact]
+	public void LaserPatternKeepsEachStateForItsOwnDuration()
+	{
+		StartAt(l => l.medium[0]);
+		LineRenderer beam = UnityEngine.Object.FindObjectsOfType<LineRenderer>().Single();
+		// Started on, the laser is off from 2 s to 3 s, then on until 5 s.
+		Program.Play(110);
+		Assert.False(beam.enabled);
+		Program.Play(60);
+		Assert.True(beam.enabled);
+	}
+
+	[Fact]
 	public void PowerUpsChangeMovementUntilTheyEnd()
 	{
 		StartAt(null);
@@ -235,5 +247,15 @@ public class GameTests
 		Assert.Equal("EndScreen", Engine.scene);
 		Assert.True(Scenes.ended);
 		Assert.Contains("EndScreen: score 0-0, deaths 0-1", output.ToString());
+	}
+
+	[Fact]
+	public void SelfRotationClockwiseTurnsByANegativeAngle()
+	{
+		StartAt(l => l.last);
+		Transform rotor = Named("rotor").transform;
+		float angle = rotor.localEulerAngles.z;
+		Program.Play(60);
+		Assert.Equal(angle - 90, rotor.localEulerAngles.z, 1);
 	}
 }
