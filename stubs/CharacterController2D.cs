@@ -31,13 +31,13 @@ public class CharacterController2D : MonoBehaviour
 		Vector3 step = Vector3.zero;
 		step[axis] = distance;
 		List<Collider2D> inTheWay = Physics2D.Colliders(gameObject.layer).Where(c => !c.isTrigger && c.gameObject != gameObject && !own.Overlaps(c, Vector3.zero) && own.Overlaps(c, step)).ToList();
+		float side = Math.Sign(distance);
 		foreach (Collider2D c in inTheWay) {
-			float side = Math.Sign(distance);
 			float gap = (c.center[axis] - side * c.extents[axis]) - (own.center[axis] + side * own.extents[axis]);
 			step[axis] = side * Mathf.Min(side * step[axis], side * gap);
 		}
 		Vector3 further = Vector3.zero;
-		further[axis] = Math.Sign(distance) * 0.01f;
+		further[axis] = side * 0.01f;
 		hits.AddRange(inTheWay.Where(c => own.Overlaps(c, step + further)));
 		transform.position += step;
 	}

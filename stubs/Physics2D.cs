@@ -75,13 +75,13 @@ namespace UnityEngine
 				float enter = 0;
 				float exit = distance;
 				for (int i = 0; i < 2; i++) {
-					float low = (c.center[i] - c.extents[i] - o[i]) / d[i];
-					float high = (c.center[i] + c.extents[i] - o[i]) / d[i];
-					if (d[i] == 0 && Mathf.Abs(o[i] - c.center[i]) > c.extents[i]) {
-						exit = -1;
-					} else if (d[i] != 0) {
+					if (d[i] != 0) {
+						float low = (c.center[i] - c.extents[i] - o[i]) / d[i];
+						float high = (c.center[i] + c.extents[i] - o[i]) / d[i];
 						enter = Mathf.Max(enter, Mathf.Min(low, high));
 						exit = Mathf.Min(exit, Mathf.Max(low, high));
+					} else if (Mathf.Abs(o[i] - c.center[i]) > c.extents[i]) {
+						exit = -1;
 					}
 				}
 				if (enter <= exit) {
