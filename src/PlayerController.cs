@@ -183,16 +183,20 @@ public class PlayerController : MonoBehaviour
 			if (iceSkatting)
 			{
 				speedSum = previousSpeed + dir * iceFactor * Time.deltaTime * Time.deltaTime;
-				if (speedSum.sqrMagnitude > speed * speed)
+				if (speedSum.sqrMagnitude > speed * speed * Time.deltaTime * Time.deltaTime)
 				{
 					speedSum.Normalize();
-					speedSum *= speed;
+					speedSum *= speed * Time.deltaTime;
 				}
 			}
 			else
 			{
 				speedSum = dir * speed * Time.deltaTime;
 			}
+
+			// Only updated when input moved the player, so Jump and ice reuse the last direction
+			// chosen freely. Kept before the power-up factor, so ice scales it once.
+			previousSpeed = speedSum;
 
 			if (powerUpType == POWERUPTYPE.SPEED_DOWN)
 			{
@@ -207,9 +211,6 @@ public class PlayerController : MonoBehaviour
 
 
 			characterController.move(speedSum);
-			// Only updated when input moved the player, so Jump and ice reuse the last direction
-			// chosen freely.
-			previousSpeed = speedSum;
 		}
 
 

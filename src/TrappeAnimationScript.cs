@@ -41,7 +41,7 @@ public class TrappeAnimationScript : MonoBehaviour {
 
 			this.gameObject.transform.localPosition = spritepos;
 
-			this.gameObject.transform.Rotate(0, 0, transform.localRotation.z + Time.deltaTime*vitesseRotation);
+			this.gameObject.transform.Rotate(0, 0, Time.deltaTime*vitesseRotation);
 
 			if(scale.x == 0){
 

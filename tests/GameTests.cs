@@ -200,6 +200,11 @@ public class GameTests
 		float y = player1.transform.position.y;
 		Program.Play(10);
 		Assert.True(player1.transform.position.y > y);
+		// Held long on ice, the slide tops out at the player's speed per second.
+		Program.Play(60, 0, 1, 0, 0);
+		y = player1.transform.position.y;
+		Program.Play(60, 0, 1, 0, 0);
+		Assert.Equal(4, player1.transform.position.y - y, 2);
 		player1.Reset();
 		Assert.False(player1.iceSkatting);
 	}
