@@ -36,16 +36,16 @@ public class MissionScript : MonoBehaviour {
 			return obj1.order.CompareTo(obj2.order);
 		});
 		//vrai si tous les objectifs sont atteints, faux sinon
-		bool ted = true;
+		bool tousAtteints = true;
 		bool isAlmost = false;
 		foreach (ObjectifScript obj in objectifs) {
 			// One unreached objective keeps the result false for the rest of the loop.
-			ted &= obj.IsAtteint();
-			isAlmost = !ted && obj.IsAtteint();
+			tousAtteints &= obj.IsAtteint();
+			isAlmost = !tousAtteints && obj.IsAtteint();
 		}
 
 		// Reached only on the frame the mission first completes, because later calls return early.
-		if (ted && !isAcheived) {
+		if (tousAtteints && !isAcheived) {
 			if(actions.Count == 0)
 			{
 				ObjectifAppuyerScript[] objs = GetComponentsInChildren<ObjectifAppuyerScript>();
@@ -80,8 +80,8 @@ public class MissionScript : MonoBehaviour {
 				}
 			}
 		}
-		isAcheived = ted;
-		return ted;
+		isAcheived = tousAtteints;
+		return tousAtteints;
 	}
 }
 
