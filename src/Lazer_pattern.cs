@@ -16,7 +16,7 @@ public class Lazer_pattern : MonoBehaviour {
 	public List<float> activeTimes = new List<float>();
 	public List<float> inactiveTimes = new List<float> ();
 
-	private List<float> myList = new List<float>();
+	private List<float> durations = new List<float>();
 
 	void Awake(){
 		lazer = GetComponent<Obstacle_Lazer>();
@@ -29,23 +29,23 @@ public class Lazer_pattern : MonoBehaviour {
 			mustActivate = true;
 		}
 
-		int temp = 0;
+		int index = 0;
 		// Interleaves the lists into one sequence; with unequal lengths the leftover entries of
 		// the longer list follow each other, e.g. active {1,2,3}, inactive {4} gives 4,1,2,3.
-		while (myList.Count  <  activeTimes.Count + inactiveTimes.Count) {
+		while (durations.Count  <  activeTimes.Count + inactiveTimes.Count) {
 			if (!mustActivate){
-				if (inactiveTimes.Count > temp)
-					myList.Add (inactiveTimes[temp]);
-				if (activeTimes.Count > temp)
-					myList.Add (activeTimes[temp]);
+				if (inactiveTimes.Count > index)
+					durations.Add (inactiveTimes[index]);
+				if (activeTimes.Count > index)
+					durations.Add (activeTimes[index]);
 			}
 			if (mustActivate){
-				if (activeTimes.Count > temp)
-					myList.Add (activeTimes[temp]);
-				if (inactiveTimes.Count > temp)
-					myList.Add (inactiveTimes[temp]);
+				if (activeTimes.Count > index)
+					durations.Add (activeTimes[index]);
+				if (inactiveTimes.Count > index)
+					durations.Add (inactiveTimes[index]);
 			}
-			temp++;
+			index++;
 		}
 	
 		StartCoroutine("myPattern");
@@ -56,17 +56,17 @@ public class Lazer_pattern : MonoBehaviour {
 	/// each state lasts its own entry; the sequence wraps to the start forever.
 	/// </summary>
 	private IEnumerator myPattern(){
-		int tmp =0;
+		int index =0;
 		while(true){
 			if (mustActivate)
-				Invoke ("Activation",myList[tmp]);
+				Invoke ("Activation",durations[index]);
 			else 
-				Invoke ("Inactivation",myList[tmp]);
+				Invoke ("Inactivation",durations[index]);
 			mustActivate = !mustActivate;
-			yield return new WaitForSeconds(myList[tmp]);
-			tmp ++;
-			if(tmp >= myList.Count){
-				tmp = 0;
+			yield return new WaitForSeconds(durations[index]);
+			index ++;
+			if(index >= durations.Count){
+				index = 0;
 			}
 		}
 	}
