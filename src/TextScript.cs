@@ -28,9 +28,9 @@ public class TextScript : MonoBehaviour
 		Vector3 pos = text.rectTransform.position;
 		pos.y += speedY*Time.deltaTime;
 		text.rectTransform.position = pos;
-		Color toto = player == 1 ? colorP1 : colorP2;
+		Color color = player == 1 ? colorP1 : colorP2;
 		// Alpha runs from 1 to 0 over ttl: with ttl 1, at 0.25 s alpha is 0.75.
-		toto.a = 1.0f - factor;
-		text.color = toto;
+		color.a = 1.0f - factor;
+		text.color = color;
 	}
 }
